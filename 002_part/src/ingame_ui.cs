@@ -112,6 +112,8 @@ public class ingame_ui : MonoBehaviour{
 	 
 	//show score
 	public IEnumerator show_score (bool win){
+		// What the battle pays, which the double reward after the battle pays again.
+		Adunion4Unity.Instance.battleReward = !win ? 0 : loading.acefight ? 10500 : reward_uilabel.text == "20000" ? 20000 : 2000;
 		// The result panel waits 5 seconds after the battle ends before it appears.
 		yield return new WaitForSeconds(5f);
 		if(win){
@@ -379,7 +381,7 @@ public class ingame_ui : MonoBehaviour{
 	}
 	
 	public void ad_show(){
-		if(PlayerPrefs.GetInt("didiap")==0 && Screen.width>1200){
+		if(PlayerPrefs.GetInt("NoAds")==0 && Screen.width>1200){
 		}
 	}
 	
@@ -389,7 +391,7 @@ public class ingame_ui : MonoBehaviour{
 	
 	public void ad_new(){
 		if(loading.showad){
-			if(PlayerPrefs.GetInt("didiap")==0){
+			if(PlayerPrefs.GetInt("NoAds")==0){
 				Prime31.AdMobAndroid.refreshAd();
 			}
 		}
@@ -401,7 +403,7 @@ public class ingame_ui : MonoBehaviour{
 	}
 	
 	public void show_ad_inter(){
-		if(PlayerPrefs.GetInt("didiap")==0){
+		if(PlayerPrefs.GetInt("NoAds")==0){
 			if(Prime31.AdMobAndroid.isInterstitialReady()){
 				Prime31.AdMobAndroid.displayInterstitial();
 			}

@@ -14,6 +14,7 @@ public class logo : MonoBehaviour{
 		
 		// Runs the help scene on first launch, while "help" is still 0.
 		if(PlayerPrefs.GetInt("help")==0){
+			PlayerPrefs.SetInt("help",1);
 			Application.LoadLevel("help");
 		}else{
 			Application.LoadLevel("mainbar");
