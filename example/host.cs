@@ -13,8 +13,9 @@ public static class host{
 	public static void command (string line){
 		string[] words = line.Trim().Split(' ');
 		string rest = line.Trim().Substring(words[0].Length).Trim();
-		int at = rest.LastIndexOf(' ');
-		GameObject target = GameObject.Find(words[0]=="hit" ? rest.Substring(0,Math.Max(at,0)) : rest);
+		// A name may hold spaces: it is the rest of the line, or for hit all but the damage.
+		int at = words[0]=="hit" ? rest.LastIndexOf(' ') : rest.Length;
+		GameObject target = words[0]=="click" || words[0]=="hit" ? GameObject.Find(rest.Substring(0,Math.Max(at,0))) : null;
 		if(words[0]=="wait")
 			Engine.run(number(rest));
 		else if(words[0]=="touch")
@@ -35,10 +36,9 @@ public static class host{
 	
 	static void look (){
 		Console.WriteLine("scene " + Engine.scene);
-		foreach(GameObject o in Engine.objects){
+		foreach(GameObject o in Engine.objects.FindAll(o => o.activeSelf)){
 			UILabel label = (UILabel)o.GetComponent("UILabel");
-			if(o.activeSelf)
-				Console.WriteLine("  " + o.name + (label ? ": " + label.text : ""));
+			Console.WriteLine("  " + o.name + (label ? ": " + label.text : ""));
 		}
 	}
 	
