@@ -134,8 +134,11 @@ public class game_tests{
 		fresh("mainbar");
 		PlayerPrefs.SetInt("mission",mission);
 		PlayerPrefs.SetInt("ace",ace);
-		run("wait 0.1;click ace_button");
+		run("wait 0.1;click next_button;click ace_button");
 		Assert.Equal(offered,loading.acefight);
+		run("wait 2.3;click back_button;wait 2.3");
+		Assert.Equal(offered,shown("playerbar"));
+		Assert.Equal("P-2",text("plane_name_uilabel"));
 	}
 	
 	[Fact]

@@ -108,6 +108,7 @@ public class mainbar_ui : MonoBehaviour{
 	
 	//ace
 	public void ui_go_ace (){
+		loading.gamestart = true;
 		loading.plane_id = plane_id;
 		loading.acefight = true;
 		loading.levelname = "test";
