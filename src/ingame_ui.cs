@@ -130,7 +130,7 @@ public class ingame_ui : MonoBehaviour{
 		
 		mission_com_uilabel.text = PlayerPrefs.GetInt("mission").ToString();
 		// Shows kills against the target, for example "3 / 6".
-		killed_uilabel.text = (enemy_killed).ToString() + " / " + total_enemy;
+		killed_uilabel.text = enemy_killed.ToString() + " / " + total_enemy;
 		NGUITools.SetActiveChildren(finalbar,true);
 		
 		yield return new WaitForSeconds(0.5f);
@@ -218,7 +218,7 @@ public class ingame_ui : MonoBehaviour{
 	public void Update (){
 		mission_uilabel.text = enemy_killed.ToString() + " / " + total_enemy;
 		
-		if((bool)cam_sys.plane_sys ){
+		if(cam_sys.plane_sys){
 			
 			//battle set up
 			if(!help){
@@ -247,16 +247,16 @@ public class ingame_ui : MonoBehaviour{
 	
 			// Bar width is the remaining fraction: with max 10 and count 4 the bar scale is 0.6. A
 			// max of 0 would divide by zero.
-			float weapon0 = (cam_sys.plane_sys.machinegun_sys.machinegun_overheat_max-cam_sys.plane_sys.machinegun_sys.machinegun_overheat_count)/cam_sys.plane_sys.machinegun_sys.machinegun_overheat_max;
-			Vector3 temp00 = machinegun_bar.transform.localScale;
-			temp00.x = weapon0;
-			machinegun_bar.transform.localScale = temp00;
+			float machinegun = (cam_sys.plane_sys.machinegun_sys.machinegun_overheat_max-cam_sys.plane_sys.machinegun_sys.machinegun_overheat_count)/cam_sys.plane_sys.machinegun_sys.machinegun_overheat_max;
+			Vector3 machinegun_scale = machinegun_bar.transform.localScale;
+			machinegun_scale.x = machinegun;
+			machinegun_bar.transform.localScale = machinegun_scale;
 			
 			// The energy bar shows the unused fraction of plane_enegy_max in the same way.
 			float energy = (cam_sys.plane_sys.plane_enegy_max-cam_sys.plane_sys.plane_enegy)/cam_sys.plane_sys.plane_enegy_max;
-			Vector3 temp03 = energy_bar.transform.localScale;
-			temp03.x = energy;
-			energy_bar.transform.localScale = temp03;
+			Vector3 energy_scale = energy_bar.transform.localScale;
+			energy_scale.x = energy;
+			energy_bar.transform.localScale = energy_scale;
 			
 			if(cam_sys.plane_sys.machinegun_sys.machinegun_overheat){
 				if(!machinegun_no.activeSelf)
@@ -267,11 +267,11 @@ public class ingame_ui : MonoBehaviour{
 			}
 	
 			
-			if((bool)cam_sys.plane_sys.sniper_sys){
-				float weapon2 = (cam_sys.plane_sys.sniper_sys.sniper_reload_max-cam_sys.plane_sys.sniper_sys.sniper_reload)/cam_sys.plane_sys.sniper_sys.sniper_reload_max;
-				Vector3 temp20 = sniper_bar.transform.localScale;
-				temp20.x = weapon2;
-				sniper_bar.transform.localScale = temp20;
+			if(cam_sys.plane_sys.sniper_sys){
+				float sniper = (cam_sys.plane_sys.sniper_sys.sniper_reload_max-cam_sys.plane_sys.sniper_sys.sniper_reload)/cam_sys.plane_sys.sniper_sys.sniper_reload_max;
+				Vector3 sniper_scale = sniper_bar.transform.localScale;
+				sniper_scale.x = sniper;
+				sniper_bar.transform.localScale = sniper_scale;
 				
 				if(cam_sys.plane_sys.sniper_sys.sniper_reload > 0.0f){
 					if(!sniper_no.activeSelf)
@@ -284,21 +284,20 @@ public class ingame_ui : MonoBehaviour{
 				// A plane without this weapon keeps the bar at zero and the blocked icon on; the
 				// scale is written only when it differs.
 				if(sniper_bar.transform.localScale.x!=0){
-					int temp40 = 0;
-					Vector3 temp22 = sniper_bar.transform.localScale;
-					temp22.x = temp40;
-					sniper_bar.transform.localScale = temp22;
+					Vector3 sniper_scale = sniper_bar.transform.localScale;
+					sniper_scale.x = 0;
+					sniper_bar.transform.localScale = sniper_scale;
 				}
 				
 				if(!sniper_no.activeSelf)
 					sniper_no.SetActive(true);
 			}
 			
-			if((bool)cam_sys.plane_sys.missile_con){
-				float weapon1 = (cam_sys.plane_sys.missile_con.missile_reload_max-cam_sys.plane_sys.missile_con.missile_reload)/cam_sys.plane_sys.missile_con.missile_reload_max;
-				Vector3 temp10 = missile_bar.transform.localScale;
-				temp10.x = weapon1;
-				missile_bar.transform.localScale = temp10;
+			if(cam_sys.plane_sys.missile_con){
+				float missile = (cam_sys.plane_sys.missile_con.missile_reload_max-cam_sys.plane_sys.missile_con.missile_reload)/cam_sys.plane_sys.missile_con.missile_reload_max;
+				Vector3 missile_scale = missile_bar.transform.localScale;
+				missile_scale.x = missile;
+				missile_bar.transform.localScale = missile_scale;
 				
 				if(cam_sys.plane_sys.missile_con.missile_reload > 0.0f){
 					if(!missile_no.activeSelf)
@@ -309,21 +308,20 @@ public class ingame_ui : MonoBehaviour{
 				}
 			}else{
 				if(missile_bar.transform.localScale.x!=0){
-					int temp41 = 0;
-					Vector3 temp11 = missile_bar.transform.localScale;
-					temp11.x = temp41;
-					missile_bar.transform.localScale = temp11;
+					Vector3 missile_scale = missile_bar.transform.localScale;
+					missile_scale.x = 0;
+					missile_bar.transform.localScale = missile_scale;
 				}
 				
 				if(!missile_no.activeSelf)
 					missile_no.SetActive(true);
 			}
 			
-			if((bool)cam_sys.plane_sys.shootgun_sys){
-				float weapon3 = (cam_sys.plane_sys.shootgun_sys.shootgun_reload_max-cam_sys.plane_sys.shootgun_sys.shootgun_reload)/cam_sys.plane_sys.shootgun_sys.shootgun_reload_max;
-				Vector3 temp30 = shootgun_bar.transform.localScale;
-				temp30.x = weapon3;
-				shootgun_bar.transform.localScale = temp30;
+			if(cam_sys.plane_sys.shootgun_sys){
+				float shootgun = (cam_sys.plane_sys.shootgun_sys.shootgun_reload_max-cam_sys.plane_sys.shootgun_sys.shootgun_reload)/cam_sys.plane_sys.shootgun_sys.shootgun_reload_max;
+				Vector3 shootgun_scale = shootgun_bar.transform.localScale;
+				shootgun_scale.x = shootgun;
+				shootgun_bar.transform.localScale = shootgun_scale;
 				
 				if(cam_sys.plane_sys.shootgun_sys.shootgun_reload > 0.0f){
 					if(!shootgun_no.activeSelf)
@@ -334,10 +332,9 @@ public class ingame_ui : MonoBehaviour{
 				}
 			}else{
 				if(shootgun_bar.transform.localScale.x!=0){
-					int temp42 = 0;
-					Vector3 temp33 = shootgun_bar.transform.localScale;
-					temp33.x = temp42;
-					shootgun_bar.transform.localScale = temp33;
+					Vector3 shootgun_scale = shootgun_bar.transform.localScale;
+					shootgun_scale.x = 0;
+					shootgun_bar.transform.localScale = shootgun_scale;
 				}
 				
 				if(!shootgun_no.activeSelf)
@@ -397,7 +394,7 @@ public class ingame_ui : MonoBehaviour{
 		}
 	}
 	
-	//interneral
+	//internal
 	public void ad_setup(){
 		Prime31.AdMobAndroid.requestInterstitial("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
 	}
