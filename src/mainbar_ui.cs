@@ -194,10 +194,9 @@ public class mainbar_ui : MonoBehaviour{
 		
 		plane_name_uilabel.text = plane_name_all[plane_id];
 		
-		plane_info temp = null;
-		temp = (plane_info)this.plane_sys.gameObject.GetComponent("plane_info");
+		plane_info info = (plane_info)this.plane_sys.gameObject.GetComponent("plane_info");
 		
-		armor_uilabel.text = temp.max_hp.ToString();
+		armor_uilabel.text = info.max_hp.ToString();
 		speed_uilabel.text = this.plane_sys.plane_speed.ToString();
 		energy_uilabel.text = this.plane_sys.plane_enegy_max.ToString();
 		
