@@ -50,11 +50,11 @@ public class AdVedioCallBack : MonoBehaviour
     {
         float randTime = 0f;
         Debug.Log("+++ IEnumerator IEShowDelay()");
-        if (adNumber == ("11"))
+        if (adNumber == "11")
         {
             randTime = 5f;
         }
-        else if (adNumber == ("12"))
+        else if (adNumber == "12")
         {
             randTime = 4f;
         }
@@ -69,7 +69,7 @@ public class AdVedioCallBack : MonoBehaviour
         }
 
         Adunion4Unity.Instance.ShowFullScreenAd(adNumber);
-        if (adNumber == ("12"))
+        if (adNumber == "12")
         {
             isPause = true;
             Time.timeScale = 0f;//暂停游戏

@@ -200,17 +200,17 @@ animation        图片是否有动画效果
     {
         String clickPoint = temp.name;
         Debug.Log("+++ Click " + clickPoint);
-        if (clickPoint == ("quit_button"))
+        if (clickPoint == "quit_button")
         {
 
             AdVedioCallBack.Instance.ShowDelayFullScreen("15");
         }
-        else if (clickPoint == ("start"))
+        else if (clickPoint == "start")
         {
 
             AdVedioCallBack.Instance.ShowDelayFullScreen("16");
         }
-        else if (clickPoint == ("back_button"))
+        else if (clickPoint == "back_button")
         {
 
             AdVedioCallBack.Instance.ShowDelayFullScreen("16");
