@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class Adunion4Unity
 {
-    private readonly string AdndroidAdPackageName = "com.ltsdk.Sdk4Unity";
+    private readonly string AndroidAdClassName = "com.ltsdk.Sdk4Unity";
     private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
     private readonly string AndroidPayClassName = "com.ltjoy.LtPaySdk2.LtPayJoy";
 
@@ -11,7 +11,7 @@ public class Adunion4Unity
 
     AndroidJavaClass mAndroidAdClass;
     AndroidJavaClass mAndroidPayClass;
-    AndroidJavaObject mAdnroidGameObj;
+    AndroidJavaObject mAndroidGameObj;
 
     AndroidJavaObject mActivity;
 
@@ -34,7 +34,7 @@ public class Adunion4Unity
     {
         if (null == mAndroidAdClass)
         {
-            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+            mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
         }
         if (null == mAndroidPayClass)
         {
